@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PowerupsRender : MonoBehaviour
+{
+    public GameObject PowerupsAlertUI_pref;
+    public GameObject AlertsContainer_UI;
+    public GameObject Ship;
+    public PowerupsSpawner Spawner;
+    List<GameObject> alerts;
+    Dictionary<GameObject, GameObject> matching;
+    Vector3 screenCenter;
+    Vector2 heightAndWidth;
+    Vector2 heightAndWidth_img;
+    float heightByWidth;
+
+    void Start()
+    {
+        heightAndWidth_img.x = 9 * (Screen.width / 383f);
+        heightAndWidth_img.y = 9 * (Screen.height / 681f);
+
+        heightAndWidth.x = Camera.main.pixelWidth;
+        heightAndWidth.y = Camera.main.pixelHeight;
+        heightByWidth = heightAndWidth.y / heightAndWidth.x;
+        screenCenter = Camera.main.WorldToScreenPoint(Ship.transform.position);
+
+        matching = new Dictionary<GameObject, GameObject>();
+        alerts = new List<GameObject>();
+
+        for (int i = 0; i < 5; ++i)
+        {
+            GameObject so = Instantiate(PowerupsAlertUI_pref);
+            so.transform.SetParent(AlertsContainer_UI.transform, false);
+            so.SetActive(false);
+            so.transform.position = new Vector3(-100, -100, 0);
+            alerts.Add(so);
+        }
+    }
+
+    void Update()
+    {
+        foreach (KeyValuePair<GameObject, GameObject> entry in matching)
+        {
+            // entry.Value - алерт
+            Vector3 pos = Camera.main.WorldToScreenPoint(entry.Key.transform.position);
+            Vector3 centerCalc = pos - screenCenter;
+            if (Mathf.Abs(centerCalc.x) > heightAndWidth.x / 2 || Mathf.Abs(centerCalc.y) > heightAndWidth.y / 2)
+            {
+                float kAngle = centerCalc.y / centerCalc.x;
+                Vector3 newPos = Vector3.zero;
+                if (kAngle < heightByWidth && kAngle > -heightByWidth)
+                {
+                    if (centerCalc.x > 0)
+                    {
+                        newPos.x = heightAndWidth.x / 2 - heightAndWidth_img.x;
+                        newPos.y = newPos.x * kAngle;
+                    }
+                    else
+                    {
+                        newPos.x = -heightAndWidth.x / 2 + heightAndWidth_img.x;
+                        newPos.y = newPos.x * kAngle;
+                    }
+
+                }
+                else
+                {
+                    if (centerCalc.y > 0)
+                    {
+                        newPos.y = heightAndWidth.y / 2 - heightAndWidth_img.y;
+                        newPos.x = newPos.y / kAngle;
+                    }
+                    else
+                    {
+                        newPos.y = -heightAndWidth.y / 2 + heightAndWidth_img.y;
+                        newPos.x = newPos.y / kAngle;
+                    }
+                }
+
+                entry.Value.transform.position = newPos + screenCenter;
+
+            }
+            else
+            {
+                entry.Value.transform.position = new Vector3(-100, -100, 0);
+            }
+
+        }
+    }
+
+    public void UpdateAlerts()
+    {
+        clearAlerts();
+        int index = 0;
+        Spawner.ObjPowerups.ForEach((point) =>
+        {
+            if (point)
+            {
+                matching.Add(point, alerts[index]);
+                alerts[index].SetActive(true);
+                index += 1;
+            }
+        });
+    }
+
+    void clearAlerts()
+    {
+        matching.Clear();
+        alerts.ForEach((alert) =>
+        {
+            alert.gameObject.SetActive(false);
+        });
+    }
+}

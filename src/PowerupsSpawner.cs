@@ -1,0 +1,54 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PowerupsSpawner : MonoBehaviour
+{
+    float maxRange = 20;
+    float minRange = 7;
+    public GameObject[] prefabs;
+    public GameObject ship;
+    public PowerupsController controller;
+    public List<GameObject> ObjPowerups;
+
+    void Start()
+    {
+        ObjPowerups = new List<GameObject>();
+    }
+
+    void Update()
+    {
+        
+    }
+
+    public void InitializeCoroutineSpawn()
+    {
+        StartCoroutine(coroutineSpawner());
+    }
+
+    IEnumerator coroutineSpawner()
+    {
+        yield return new WaitForSeconds(15);
+        RandomSpawn();
+        StartCoroutine(coroutineSpawner2());
+        controller.render.UpdateAlerts();
+    }
+
+    IEnumerator coroutineSpawner2()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(6f);
+
+            if (ObjPowerups.Count == 0)
+            {
+                RandomSpawn();
+                controller.render.UpdateAlerts();
+            }
+        }
+    }
+
+    void RandomSpawn()
+    {
+    }
+}

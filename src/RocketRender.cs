@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RocketRender : MonoBehaviour
+{
+    public GameObject PointsAlertUI_pref;
+    public GameObject AlertsContainer_UI;
+    public GameObject Ship;
+    public RocketSpawner Spawner;
+    private List<GameObject> alerts;
+    private Dictionary<GameObject, GameObject> matching;
+    private Vector3 screenCenter;
+    private Vector2 heightAndWidth;
+    private Vector2 heightAndWidth_img;
+    private float heightByWidth;
+    // Start is called before the first frame update
+    void Start()
+    {
+        heightAndWidth_img.x = 12.5f * (Screen.width / 383f);
+        heightAndWidth_img.y = 12.5f * (Screen.height / 681f);
+        heightAndWidth.x = Camera.main.pixelWidth;
+        heightAndWidth.y = Camera.main.pixelHeight;
+        heightByWidth = heightAndWidth.y / heightAndWidth.x;
+        screenCenter = Camera.main.WorldToScreenPoint(Ship.transform.position);
+        matching = new Dictionary<GameObject, GameObject>();
+        alerts = new List<GameObject>();
+        for (int i = 0; i < 30; i++)
+        {
+            GameObject temp = Instantiate(PointsAlertUI_pref) as GameObject;
+            temp.transform.SetParent(AlertsContainer_UI.transform, false);
+            temp.SetActive(false);
+            temp.transform.position = new Vector3(-100, -100, 0);
+            alerts.Add(temp);
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+    private void setAlerstPositions()
+    {
+        foreach (var item in matching)
+        {
+            Vector3 itemPositionInScreen = Camera.main.WorldToScreenPoint(item.Key.transform.position);
+            Vector3 fromCenter = itemPositionInScreen - screenCenter;
+            if (Mathf.Abs(fromCenter.x) > heightAndWidth.x / 2 || Mathf.Abs(fromCenter.y) > heightAndWidth.y / 2)
+            {
+                float k = (float)(fromCenter.y) / fromCenter.x;
+                Vector3 Clampedlocation = Vector3.zero;
+                if (k < heightByWidth && k > -heightByWidth)
+                {
+                    if (fromCenter.x > 0)
+                    {
+                        Clampedlocation.x = heightAndWidth.x / 2 - heightAndWidth_img.x;
+                        Clampedlocation.y = Clampedlocation.x * k;
+                    }
+                    else
+                    {
+                        Clampedlocation.x = -heightAndWidth.x / 2 + heightAndWidth_img.x;
+                        Clampedlocation.y = Clampedlocation.x * k;
+                    }
+                }
+                else
+                {
+                    if (fromCenter.y > 0)
+                    {
+                        Clampedlocation.y = heightAndWidth.y / 2 - heightAndWidth_img.y;
+                        Clampedlocation.x = Clampedlocation.y / k;
+                    }
+                    else
+                    {
+                        Clampedlocation.y = -heightAndWidth.y / 2 + heightAndWidth_img.y;
+                        Clampedlocation.x = Clampedlocation.y / k;
+                    }
+                }
+                item.Value.transform.position = Clampedlocation + screenCenter;
+            }
+            else
+            {
+                item.Value.transform.position = new Vector3(-100, -100, 0);
+            }
+
+        }
+    }
+    public void UpdateAlerts()
+    {
+
+    }
+    private void clearAlerts()
+    {
+        matching.Clear();
+        alerts.ForEach(alert =>
+        {
+            alert.gameObject.SetActive(false);
+        });
+    }
+}

@@ -1,0 +1,146 @@
+/*
+ * Splits a simple polygon into triangles by ear clipping and returns vertex indices as a flat
+ * array, three per triangle. Triangulate orders the vertices by the sign of Area. It then keeps
+ * asking Snip whether three consecutive remaining vertices form an ear, meaning they are convex
+ * and contain no other remaining vertex. Each ear is recorded and its middle vertex is dropped,
+ * until only two vertices remain.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Triangulator
+{
+  private List<Vector2> m_points = new List<Vector2> ();
+
+  public Triangulator (Vector2[] points)
+  {
+    m_points = new List<Vector2> (points);
+  }
+  
+  public int[] Triangulate ()
+  {
+    List<int> indices = new List<int> ();
+    
+    int n = m_points.Count;
+    // Fewer than three points give an empty array.
+    if (n < 3)
+      return indices.ToArray ();
+    
+    int[] V = new int[n];
+    // A positive signed area means counter-clockwise order. Otherwise the index map V is reversed,
+    // so clipping always walks counter-clockwise.
+    if (Area () > 0) {
+      for (int v = 0; v < n; v++) {
+        V [v] = v;
+      }
+    } else {
+      for (int v = 0; v < n; v++) {
+        V [v] = (n - 1) - v;
+      }
+    }
+    
+    int nv = n;
+    int count = 2 * nv;
+    int v_count = 0;
+    for (int m = nv - 1; nv > 2;) {
+      // count limits how many candidates can be tried without finding an ear. After 2*nv misses,
+      // the triangles found so far are returned.
+      if ((count--) <= 0) {
+        return indices.ToArray ();
+      }
+      
+      int u = m;
+      if (nv <= u)
+        u = 0;
+      m = u + 1;
+      if (nv <= m)
+        m = 0;
+      int w = m + 1;
+      if (nv <= w)
+        w = 0;
+      
+      if (Snip (u, m, w, nv, V)) {
+        int a, b, c, s, t;
+        a = V [u];
+        b = V [m];
+        c = V [w];
+        indices.Add (a);
+        indices.Add (b);
+        indices.Add (c);
+        v_count++;
+        // Removing the clipped middle vertex shifts the rest of V left, so u, m and w keep
+        // pointing at consecutive remaining vertices.
+        for (s = m, t = m + 1; t < nv; s++, t++) {
+          V [s] = V [t];
+        }
+
+        nv--;
+        count = 2 * nv;
+      }
+    }
+    
+    // Reversing the whole list turns each triple a,b,c into c,b,a, flipping the winding of every
+    // triangle.
+    indices.Reverse ();
+    return indices.ToArray ();
+  }
+  
+  private float Area ()
+  {
+    int n = m_points.Count;
+    float A = 0.0f;
+    for (int p = n - 1, q = 0; q < n; p = q++) {
+      Vector2 pval = m_points [p];
+      Vector2 qval = m_points [q];
+      A += pval.x * qval.y - qval.x * pval.y;
+    }
+    return (A * 0.5f);
+  }
+  
+  private bool Snip (int u, int v, int w, int n, int[] V)
+  {
+    int p;
+    Vector2 A = m_points [V [u]];
+    Vector2 B = m_points [V [v]];
+    Vector2 C = m_points [V [w]];
+    // The candidate is rejected when the cross product of AB and AC does not exceed Mathf.Epsilon,
+    // so reflex and collinear corners are never clipped.
+    if (Mathf.Epsilon > (((B.x - A.x) * (C.y - A.y)) - ((B.y - A.y) * (C.x - A.x))))
+      return false;
+    for (p = 0; p < n; p++) {
+      if ((p == u) || (p == v) || (p == w))
+        continue;
+      Vector2 P = m_points [V [p]];
+      if (InsideTriangle (A, B, C, P))
+        return false;
+    }
+    return true;
+  }
+  
+  private bool InsideTriangle (Vector2 A, Vector2 B, Vector2 C, Vector2 P)
+  {
+    float ax, ay, bx, by, cx, cy, apx, apy, bpx, bpy, cpx, cpy;
+    float cCROSSap, bCROSScp, aCROSSbp;
+    
+    ax = C.x - B.x;
+    ay = C.y - B.y;
+    bx = A.x - C.x;
+    by = A.y - C.y;
+    cx = B.x - A.x;
+    cy = B.y - A.y;
+    apx = P.x - A.x;
+    apy = P.y - A.y;
+    bpx = P.x - B.x;
+    bpy = P.y - B.y;
+    cpx = P.x - C.x;
+    cpy = P.y - C.y;
+    
+    aCROSSbp = ax * bpy - ay * bpx;
+    cCROSSap = cx * apy - cy * apx;
+    bCROSScp = bx * cpy - by * cpx;
+    
+    // P counts as inside when all three edge cross products are non-negative, so a point lying on
+    // an edge also blocks the ear.
+    return ((aCROSSbp >= 0.0f) && (bCROSScp >= 0.0f) && (cCROSSap >= 0.0f));
+  }
+}
