@@ -180,7 +180,7 @@ public class AnalyticsController : MonoBehaviour
 	public void OnPurchase(PurchaseType t)
 	{
 		string evt = string.Empty;
-		if (t == PurchaseType.ExtraLives_10)
+		if (t == PurchaseType.ExtraLifes10)
 		{
 			evt = "purchased_extralifes_10";
 		}

@@ -170,7 +170,7 @@ public class DailyRewardController : MonoBehaviour {
 				}
 				if( t == DailyRewardType.DefaultShip ){
 				}
-				if( t == DailyRewardType.Extralife ){
+				if( t == DailyRewardType.ExtraLife ){
 					MyPlayerPrefs.SetExtraLifesCount( MyPlayerPrefs.GetExtraLifesCount() + count );
 				}
 			});

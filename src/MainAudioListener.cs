@@ -33,13 +33,11 @@ public class MainAudioListener : MonoBehaviour {
    
   
   public void DeactivateAudio() {
- 
-   
-
+    al.enabled = false;
   }
 
   public void ActivateAudio() {
-   
+    al.enabled = true;
   }
 
 }

@@ -50,5 +50,12 @@ public class PowerupsSpawner : MonoBehaviour
 
     void RandomSpawn()
     {
+        float angle = Random.value * 360f;
+        Vector3 onCircle = new Vector3(Mathf.Sin(angle), Mathf.Cos(angle), 0);
+        GameObject obj = Instantiate(prefabs[Random.Range(0, prefabs.Length)], ship.transform.position + onCircle * Random.Range(minRange, maxRange), Quaternion.identity);
+        obj.transform.parent = controller.transform;
+        obj.GetComponent<PowerupsBehavior>().ship = ship;
+        obj.GetComponent<PowerupsBehavior>().controller = controller;
+        ObjPowerups.Add(obj);
     }
 }

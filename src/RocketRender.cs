@@ -38,6 +38,7 @@ public class RocketRender : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        setAlerstPositions();
     }
     private void setAlerstPositions()
     {
@@ -86,7 +87,17 @@ public class RocketRender : MonoBehaviour
     }
     public void UpdateAlerts()
     {
-
+        clearAlerts();
+        int index = 0;
+        Spawner.rocketList.ForEach(rocket =>
+        {
+            if (rocket && index < alerts.Count)
+            {
+                matching.Add(rocket, alerts[index]);
+                alerts[index].SetActive(true);
+                index += 1;
+            }
+        });
     }
     private void clearAlerts()
     {
