@@ -7,6 +7,7 @@ public static class Program
     {
         int at = Array.IndexOf(args, "--prefs");
         var host = new GameHost(at >= 0 && at + 1 < args.Length ? args[at + 1] : "playerprefs.txt");
+        host.Wait(GameHost.FrameSeconds);
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {

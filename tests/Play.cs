@@ -25,9 +25,9 @@ public static class Play
         return host;
     }
 
-    public static GameHost Dive(bool rockets = true, int cylinders = 0, int seed = 7)
+    public static GameHost Dive(bool rockets = true, int cylinders = 0, int seed = 7, string prefsFile = null)
     {
-        var host = Launch(giftTaken: true, tutorialDone: true, seed: seed);
+        var host = Launch(prefsFile, giftTaken: true, tutorialDone: true, seed: seed);
         if (!rockets) Click(host, "RocketsOff");
         MyPlayerPrefs.SetCylindersCount(cylinders);
         Click(host, "Play");
@@ -55,6 +55,37 @@ public static class Play
     {
         for (float t = 0; t < seconds && !condition(); t += GameHost.FrameSeconds) host.Wait(GameHost.FrameSeconds);
         Assert.True(condition(), "not reached within " + seconds + " s");
+    }
+
+    public static GameObject Shark(GameHost host)
+    {
+        WaitUntil(host, () => RocketSpawner.Instance.rocketList.Count > 0, 8);
+        return RocketSpawner.Instance.rocketList[0];
+    }
+
+    // The signed-in user's id, once the Firebase continuations have run.
+    public static string SignedInUser()
+    {
+        for (int i = 0; i < 200; i++)
+        {
+            var users = Firebase.Database.FirebaseDatabase.DefaultInstance.GetReference("users").GetValueAsync().Result.GetValue(true)
+                as Dictionary<string, object>;
+            var key = users?.Keys.FirstOrDefault(k => k.EndsWith("/advId"));
+            if (key != null) return key.Split('/')[0];
+            System.Threading.Thread.Sleep(10);
+        }
+        throw new Xunit.Sdk.XunitException("no Firebase user within 2 s");
+    }
+
+    // The database counter of an event, once the continuations have written the expected count
+    // or two seconds have passed.
+    public static int Counter(string user, string evt, int expected)
+    {
+        int count = 0;
+        for (int i = 0; i < 200 && count != expected; i++, System.Threading.Thread.Sleep(10))
+            count = Convert.ToInt32(Firebase.Database.FirebaseDatabase.DefaultInstance
+                .GetReference("users/" + user + "/eventCounts/" + evt).GetValueAsync().Result.GetValue(true) ?? 0);
+        return count;
     }
 
     public static List<string> Analytics => Firebase.Analytics.FirebaseAnalytics.Logged;
