@@ -66,13 +66,11 @@ public static class Play
     // The signed-in user's id, once the Firebase continuations have run.
     public static string SignedInUser()
     {
-        for (int i = 0; i < 200; i++)
+        var field = typeof(FirebaseDatabaseController).GetField("userId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        for (int i = 0; i < 200; i++, System.Threading.Thread.Sleep(10))
         {
-            var users = Firebase.Database.FirebaseDatabase.DefaultInstance.GetReference("users").GetValueAsync().Result.GetValue(true)
-                as Dictionary<string, object>;
-            var key = users?.Keys.FirstOrDefault(k => k.EndsWith("/advId"));
-            if (key != null) return key.Split('/')[0];
-            System.Threading.Thread.Sleep(10);
+            var id = (string)field.GetValue(FirebaseDatabaseController.Instance);
+            if (id != "") return id;
         }
         throw new Xunit.Sdk.XunitException("no Firebase user within 2 s");
     }
