@@ -125,7 +125,7 @@ public class EffectApplier : MonoBehaviour
         {
             repeat = false;
 
-            globalInterface.rocketSpawner.rocketList.ForEach((rocket) =>
+            new List<GameObject>(globalInterface.rocketSpawner.rocketList).ForEach((rocket) =>
             {
                 float dist = (rocket.transform.position - globalInterface.Ship.transform.position).magnitude;
                 if (dist < lasersRadius)

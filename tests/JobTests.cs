@@ -199,7 +199,9 @@ public class JobTests
         float distance = Vector3.Distance(a.transform.position, Ship.transform.position);
         host.Wait(0.5f);
         Assert.True(Vector3.Distance(a.transform.position, Ship.transform.position) < distance);
-        Assert.Equal(spawner.rocketList.Count, Active("SharkArrow(Clone)").Count);
+        var arrows = Active("SharkArrow(Clone)");
+        Assert.Equal(spawner.rocketList.Count, arrows.Count);
+        Assert.Contains(arrows, a => a.transform.position.x > 0 && a.transform.position.x < 1080 && a.transform.position.y > 0);
 
         b.transform.position = a.transform.position;
         host.Wait(GameHost.FrameSeconds);

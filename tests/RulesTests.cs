@@ -288,6 +288,50 @@ public class RulesTests
         Assert.True(received);
     }
 
+    [Fact]
+    public void PowerupEffects_ShieldTurnsASharkAway_LasersBlowItUp_BoostAndMagnetWearOff()
+    {
+        var host = Dive();
+        var shark = Shark(host);
+        DebuggingState.RocketsEnabled = false;
+        var applier = Get<EffectApplier>("EffectApplier");
+        var moving = Ship.GetComponent<ShipMoving>();
+        applier.ApplyByType(3);
+        applier.ApplyByType(1);
+        applier.ApplyByType(2);
+        Assert.True(Shown("Shield"));
+        Assert.Equal(GameGlobalParams.DefaultHeroSpeed * 1.5f, moving.speed, 3);
+        Assert.Equal(1.5f, Get<AudioSource>("Ship").pitch);
+        Assert.True(Shown("Magnet"));
+
+        MoveShipTo(host, new Vector3(40, 40, 0));
+        shark.transform.position = Ship.transform.position + new Vector3(1.4f, 0, 0);
+        shark.transform.up = Vector3.left;
+        host.Wait(GameHost.FrameSeconds);
+        Assert.True(Vector3.Dot(shark.transform.up, Vector3.left) < -0.9f);
+        var shell = Active("Shell(Clone)").Single().transform;
+        shell.position = Ship.transform.position + new Vector3(4, 0, 0);
+        host.Wait(GameHost.FrameSeconds);
+        Assert.True(Vector3.Distance(shell.position, Ship.transform.position) < 4);
+
+        shark.transform.position = Ship.transform.position + new Vector3(3, 0, 0);
+        applier.ApplyByType(0);
+        Assert.Empty(RocketSpawner.Instance.rocketList);
+        Assert.Single(Active("Laser(Clone)"));
+        Assert.Single(Active("Explosion(Clone)"));
+        host.Wait(0.7f);
+        Assert.Empty(Active("LaserHalo(Clone)"));
+
+        host.Wait(6);
+        Assert.True(GameStates.Instance.SessionIsActive);
+        Assert.False(Shown("Shield"));
+        Assert.Equal(GameGlobalParams.DefaultHeroSpeed, moving.speed);
+        Assert.Equal(1f, Get<AudioSource>("Ship").pitch);
+        Assert.True(Shown("Magnet"));
+        host.Wait(3.5f);
+        Assert.False(Shown("Magnet"));
+    }
+
     class PaidStore : IStore
     {
         public bool Purchase(string productId) => true;
