@@ -263,8 +263,7 @@ public class JobTests
     public void Job13_Revive_WithExtraLife_OrRewardedVideo_DiveGoesOn()
     {
         var host = Dive();
-        MoveShipTo(host, Shark(host).transform.position);
-        host.Wait(0.5f);
+        HitByShark(host);
         Assert.Equal("3", Text("ExtraLifesCount"));
         Click(host, "ReviveExtraLife");
         host.Wait(0.5f);
@@ -272,13 +271,11 @@ public class JobTests
         Assert.Equal(2, MyPlayerPrefs.GetExtraLifesCount());
         Assert.True(GameStates.Instance.SessionIsActive);
 
-        MoveShipTo(host, Shark(host).transform.position);
-        host.Wait(0.5f);
+        HitByShark(host);
         Assert.False(Shown("ReviveVideoBlock"));
         Click(host, "Retry");
         host.Wait(0.5f);
-        MoveShipTo(host, Shark(host).transform.position);
-        host.Wait(0.5f);
+        HitByShark(host);
         Click(host, "ReviveVideo");
         Assert.False(Get<AudioListener>("Main Camera").enabled);
         Assert.Equal(0f, Time.timeScale);
@@ -305,8 +302,7 @@ public class JobTests
 
         Click(host, "Play");
         host.Wait(0.5f);
-        MoveShipTo(host, Shark(host).transform.position);
-        host.Wait(0.5f);
+        HitByShark(host);
         Click(host, "ResultsHome");
         host.Wait(0.5f);
         Assert.True(Shown("MainMenu"));
@@ -314,8 +310,7 @@ public class JobTests
 
         Click(host, "Play");
         host.Wait(0.5f);
-        MoveShipTo(host, Shark(host).transform.position);
-        host.Wait(0.5f);
+        HitByShark(host);
         Click(host, "Retry");
         host.Wait(1.2f);
         Assert.True(Shown("GameUI"));
@@ -383,11 +378,6 @@ public class JobTests
         Click(host, "Shop");
         host.Wait(0.5f);
         Assert.Single(Analytics, e => e == "user_store_opened");
-    }
-
-    class PaidStore : IStore
-    {
-        public bool Purchase(string productId) => true;
     }
 
     [Fact]
@@ -470,8 +460,7 @@ public class JobTests
         Click(host, "Play");
         Assert.Equal(1, Counter(user, "user_gameplays_total", 1));
         host.Wait(0.5f);
-        MoveShipTo(host, Shark(host).transform.position);
-        host.Wait(0.5f);
+        HitByShark(host);
         Click(host, "ReviveVideo");
         host.Wait(3.2f);
 

@@ -63,6 +63,19 @@ public static class Play
         return RocketSpawner.Instance.rocketList[0];
     }
 
+    // A shark hits the ship, and the results screen comes up.
+    public static void HitByShark(GameHost host)
+    {
+        MoveShipTo(host, Shark(host).transform.position);
+        host.Wait(0.5f);
+    }
+
+    // The store's paid answer, which only the tests give.
+    public class PaidStore : UnityEngine.Purchasing.IStore
+    {
+        public bool Purchase(string productId) => true;
+    }
+
     // The signed-in user's id, once the Firebase continuations have run.
     public static string SignedInUser()
     {

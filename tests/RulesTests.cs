@@ -332,11 +332,6 @@ public class RulesTests
         Assert.False(Shown("Magnet"));
     }
 
-    class PaidStore : IStore
-    {
-        public bool Purchase(string productId) => true;
-    }
-
     [Fact]
     public void Results_PaidExtraLives_SwitchToTheReviveBlock()
     {
@@ -344,8 +339,7 @@ public class RulesTests
         MyPlayerPrefs.SetExtraLifesCount(0);
         Click(host, "Play");
         host.Wait(0.5f);
-        MoveShipTo(host, Shark(host).transform.position);
-        host.Wait(0.5f);
+        HitByShark(host);
         Assert.True(Shown("BuyExtraLife"));
         Assert.False(Shown("ReviveExtraLife"));
         Click(host, "BuyExtraLife");
