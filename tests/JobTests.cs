@@ -68,7 +68,7 @@ public class JobTests
         Assert.True(Shown("GameUI"));
         Assert.False(Shown("MainMenu"));
         Assert.True(Shown("BestScoreLine"));
-        Assert.Equal("400", Text("BestLineValue"));
+        Assert.Equal(400 / GameGlobalParams.MetersPerUnit, Find("BestScoreLine").transform.position.x, 3);
         Assert.Single(Active("GoldLine(Clone)"));
         Assert.Single(Active("Shell(Clone)"));
 
