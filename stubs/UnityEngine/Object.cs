@@ -28,10 +28,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => PlayerLoop.Clone(original, parent, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             PlayerLoop.Clone(original, null, (position, rotation));
-        public static Object Instantiate(Object original) => Instantiate<Object>(original);
-        public static Object Instantiate(Object original, Transform parent) => Instantiate<Object>(original, parent);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Instantiate<Object>(original, position, rotation);
 
         // Takes effect at the end of the frame in which t seconds (scaled time) have passed.
         public static void Destroy(Object obj, float t = 0) => PlayerLoop.ScheduleDestroy(obj, t);
