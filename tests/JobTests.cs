@@ -88,6 +88,24 @@ public class JobTests
     }
 
     [Fact]
+    public void Job03_StartDive_AfterAWaitInTheMenu_TheShipIsOnScreen()
+    {
+        var host = Launch(giftTaken: true, tutorialDone: true);
+        for (int dive = 0; dive < 2; dive++)
+        {
+            host.Wait(10);
+            Click(host, "Play");
+            host.Wait(0.5f);
+            var view = Camera.main.WorldToViewportPoint(Ship.transform.position);
+            Assert.InRange(view.x, 0, 1);
+            Assert.InRange(view.y, 0, 1);
+            Click(host, "Pause");
+            host.Wait(0.5f);
+            Click(host, "Home");
+        }
+    }
+
+    [Fact]
     public void Job04_Steer_TurnsTowardTheStick_SwimsAlongHeading_HintFades()
     {
         var host = Dive(rockets: false);
