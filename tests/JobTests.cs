@@ -544,7 +544,9 @@ public class JobTests
         Assert.Equal(28 * 3, Get<MeshFilter>("Wall").mesh.triangles.Length);
 
         var tile = Find("BackgroundTile").transform;
-        MoveShipTo(host, new Vector3(tile.position.x + 20, Ship.transform.position.y, 0));
+        host.Touch(540, 400);
+        host.Drag(900, 400);
+        WaitUntil(host, () => Ship.transform.position.x > 38, 15);
         Assert.Equal(54, tile.position.x, 3);
 
         var starfish = Find("Starfish").transform.eulerAngles.z;

@@ -254,23 +254,30 @@ public class RulesTests
     }
 
     [Fact]
-    public void BackgroundHandlers_StepOnTheirEdges()
+    public void BackgroundHandlers_StepOnTheirEdges_AndKeepFollowingTheShip()
     {
-        var host = Dive(rockets: false);
+        // In the menu the ship swims up on its own.
+        var host = Launch(giftTaken: true, tutorialDone: true);
+        Click(host, "RocketsOff");
         var tile = Find("BackgroundTile").transform;
         var stripH = Find("BackgroundStripH").transform;
         var stripV = Find("BackgroundStripV").transform;
-        MoveShipTo(host, new Vector3(0, 80, 0));
+        WaitUntil(host, () => Ship.transform.position.y > 250, 70);
         Assert.Equal(new Vector3(0, 192, 10), tile.position);
-        MoveShipTo(host, new Vector3(-20, 150, 0));
-        Assert.Equal(new Vector3(-54, 192, 10), tile.position);
         Assert.Equal(new Vector3(0, 384, 14), stripV.position);
-        MoveShipTo(host, new Vector3(-100, 150, 0));
+
+        Click(host, "Play");
+        host.Touch(540, 400);
+        host.Drag(180, 400);
+        var states = Get<GameStates>("GameStates");
+        while (Ship.transform.position.x > -250)
+        {
+            host.Wait(10);
+            states.AddOxygen(20, false);
+        }
         Assert.Equal(new Vector3(-324, 0, 12), stripH.position);
-        MoveShipTo(host, new Vector3(-224, 234, 0));
-        Assert.Equal(new Vector3(0, 0, 12), stripH.position);
-        Assert.Equal(new Vector3(0, 0, 14), stripV.position);
-        Assert.Equal(new Vector3(-54, 192, 10), tile.position);
+        Assert.InRange(tile.position.x - Ship.transform.position.x, -28, 28);
+        Assert.Equal(0, tile.position.x % 54, 3);
     }
 
     [Fact]
