@@ -269,12 +269,12 @@ public class RulesTests
         Click(host, "Play");
         host.Touch(540, 400);
         host.Drag(180, 400);
-        var states = Get<GameStates>("GameStates");
-        while (Ship.transform.position.x > -250)
+        for (int i = 0; i < 8 && Ship.transform.position.x > -250; i++)
         {
             host.Wait(10);
-            states.AddOxygen(20, false);
+            GameStates.Instance.AddOxygen(20, false);
         }
+        Assert.True(Ship.transform.position.x <= -250);
         Assert.Equal(new Vector3(-324, 0, 12), stripH.position);
         Assert.InRange(tile.position.x - Ship.transform.position.x, -28, 28);
         Assert.Equal(0, tile.position.x % 54, 3);
