@@ -47,7 +47,7 @@ public class CanvasGroupSwitcher : MonoBehaviour
     {
         if (!state)
         {
-            if(cg.alpha > 0)
+            if(cg.alpha >= 0)
             {
                 cg.alpha -= fadeSpeed * Time.deltaTime;
                 // The panel switches its own GameObject off once it is fully transparent, which

@@ -39,7 +39,7 @@ public class ColliderToMesh : MonoBehaviour
 	{
 		int totalPointCount = 0;
 
-    totalPointCount = pc2.GetTotalPointCount ();
+    totalPointCount = pc2.points.Length;
 		MeshFilter meshFilter = GetComponent < MeshFilter > ();
 
 		// Generate a new mesh

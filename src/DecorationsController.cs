@@ -2,7 +2,7 @@
  * Keeps one fish school and one whale drifting near the hero. Each is placed ahead of the hero
  * along its forward vector and moved to a fresh spot once it drifts too far away: 35 units for the
  * fishes, 86 for the whale. respawnDecoration creates the object on first use and reuses it
- * afterwards, mirroring it when it lands to the hero's left.
+ * afterwards, mirroring it when it lands on the other side of the hero than before.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,9 +28,9 @@ public class DecorationsController : MonoBehaviour {
 
 		fishes = respawnDecoration( fishes, fishesPrefab, getNewDecorPosition() );
 
-		// Doubling scales the whole world position, the hero's position included, and the whale is
-		// then shifted 5 to 11 units up or down.
-		whale = respawnDecoration( whale, whalePrefab, getNewDecorPosition() * 2f );
+		// Doubling and taking the hero's position away once doubles only the offset from the hero,
+		// and the whale is then shifted 5 to 11 units up or down.
+		whale = respawnDecoration( whale, whalePrefab, getNewDecorPosition() * 2f - hero.transform.position );
 		whale.transform.position += Vector3.up * ((UnityEngine.Random.value*6f)+5f) * (UnityEngine.Random.value > 0.5f ? 1 : -1);
 	}
 
@@ -47,7 +47,7 @@ public class DecorationsController : MonoBehaviour {
 		}
 
 		if( Vector3.Distance( whale.transform.position, hero.transform.position ) > 86f ){
-			whale = respawnDecoration( whale, whalePrefab, getNewDecorPosition () * 2f );
+			whale = respawnDecoration( whale, whalePrefab, getNewDecorPosition () * 2f - hero.transform.position );
 			whale.transform.position += Vector3.up * ((UnityEngine.Random.value*6f)+5f) * (UnityEngine.Random.value > 0.5f ? 1 : -1);
 		}
 	}
@@ -62,8 +62,9 @@ public class DecorationsController : MonoBehaviour {
 		}
 		
 		// Turning 180 degrees about z reverses the -right direction that DecorativeFishesBehaviour
-		// moves along. Negating the y scale keeps the turned object from appearing upside down.
-		if( pos.x < hero.transform.position.x )
+		// moves along. Negating the y scale keeps the turned object from appearing upside down. A
+		// negative y scale marks a mirrored object, so it turns only when it changes side.
+		if( (pos.x < hero.transform.position.x) != (beh.transform.localScale.y < 0) )
 		{
 			var s = beh.transform.localScale;
 			s.y *= -1;

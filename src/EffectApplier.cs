@@ -33,6 +33,9 @@ public class EffectApplier : MonoBehaviour
     public void resetAllEffects()
     {
         StopAllCoroutines();
+        magnetStacks = 0;
+        shieldStacks = 0;
+        globalInterface.shipEngineSound.pitch = 1f;
         globalInterface.Ship.GetComponent<changePsystColor>().SwicthToNormal();
         moving.speed = GameGlobalParams.DefaultHeroSpeed;
         pointsMagnet.SetActive(false);

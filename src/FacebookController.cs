@@ -26,6 +26,7 @@ public class FacebookController : MonoBehaviour
         } else {
             // Already initialized, signal an app activation App Event
             FB.ActivateApp();
+            logInButton.onClick.AddListener(LoginToFaceBook);
         }
     }
 
@@ -71,6 +72,8 @@ public class FacebookController : MonoBehaviour
 		FB.LogInWithReadPermissions(new List<string>{"user_friends"}, result => 
 		{
 		    var aToken = AccessToken.CurrentAccessToken;
+		    if (aToken == null)
+		        return;
 		    DebuggingState.WriteText("Logged in. ID: " + aToken.UserId);
 
 			FB.API("/me?fields=name,friends", HttpMethod.GET, usersResult => 

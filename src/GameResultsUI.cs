@@ -127,7 +127,7 @@ public class GameResultsUI : MonoBehaviour {
 
         toStartState();
 
-        StartCoroutine(animateScore());
+        StartCoroutine(animateScore(1.3f));
         scoreText.rectTransform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
 
         bestScoreTitle.gameObject.SetActive(true);
@@ -147,7 +147,7 @@ public class GameResultsUI : MonoBehaviour {
         bestScoreTitle.gameObject.SetActive(false);
     }
 
-    private IEnumerator animateScore() {
+    private IEnumerator animateScore(float scale = 1) {
       
         float duration = 0.5f;
         float startTime = Time.unscaledTime;
@@ -164,7 +164,7 @@ public class GameResultsUI : MonoBehaviour {
             scoreText.color = color;
             pureScoreText.rectTransform.localScale = new Vector3(1-c, 1-c, 1-c);
             timeText.rectTransform.localScale = pureScoreText.rectTransform.localScale;
-            scoreText.rectTransform.localScale = new Vector3(c, c, c);
+            scoreText.rectTransform.localScale = new Vector3(c, c, c) * scale;
             yield return new WaitForEndOfFrame();
             current = Time.unscaledTime - startTime;
         }
@@ -174,7 +174,7 @@ public class GameResultsUI : MonoBehaviour {
         timeText.color = color_;
         color_.a = 1;
         scoreText.color = color_;
-        scoreText.rectTransform.localScale = new Vector3(1, 1, 1);
+        scoreText.rectTransform.localScale = new Vector3(scale, scale, scale);
     }
 
     public void SetScore(int score){

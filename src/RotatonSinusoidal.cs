@@ -23,7 +23,7 @@ public class RotatonSinusoidal : MonoBehaviour {
   }
 
 	void Update () {
-    transform.localEulerAngles = amplitudes * Mathf.Sin(Time.unscaledTime * freq - startTime) + defaultEulers;
+    transform.localEulerAngles = amplitudes * Mathf.Sin((Time.unscaledTime - startTime) * freq) + defaultEulers;
 
 	}
 }

@@ -36,7 +36,7 @@ public class StarsGeneration : MonoBehaviour {
 		System.Action<Sprite[], int, float, float> generate = (Sprite[] sprites, int countToSpawn, float zPos, float scaleFactor) => {
 			for (int i = 0; i < countToSpawn; i++) {
 				int starNum = Mathf.FloorToInt(Random.value * sprites.Length);
-				SpriteRenderer go = Instantiate(new GameObject()).AddComponent<SpriteRenderer>();
+				SpriteRenderer go = new GameObject().AddComponent<SpriteRenderer>();
         // Sorting order −50 keeps every generated sprite behind renderers with a higher order in
         // the same sorting layer.
         go.sortingOrder = -50;

@@ -94,6 +94,7 @@ public class UIDailyReward : MonoBehaviour
         }
         else
         {
+            currentReward = null;
             giftsReceivedCallback();
         }
     }

@@ -18,6 +18,6 @@ public class floatAnimation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		float ch = Mathf.Sin (Time.time * freq) * value;
-		transform.localScale = defaultScale + new Vector3 (ch, ch, 1f);
+		transform.localScale = defaultScale + new Vector3 (ch, ch, 0f);
 	}
 }

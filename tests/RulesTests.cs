@@ -265,6 +265,7 @@ public class RulesTests
         WaitUntil(host, () => Ship.transform.position.y > 250, 70);
         Assert.Equal(new Vector3(0, 192, 10), tile.position);
         Assert.Equal(new Vector3(0, 384, 14), stripV.position);
+        Assert.InRange(Vector3.Distance(Active("Whale(Clone)").Single().transform.position, Ship.transform.position), 0, 86);
 
         Click(host, "Play");
         host.Touch(540, 400);
@@ -293,6 +294,8 @@ public class RulesTests
         for (int i = 0; i < 4; i++) Click(host, "Claim");
         Assert.Equal(new[] { "Coins 5", "DefaultShip 1", "Cylinder 3", "ExtraLife 4" }, claimed);
         Assert.True(received);
+        Click(host, "Claim");
+        Assert.Equal(4, claimed.Count);
     }
 
     [Fact]
@@ -336,6 +339,20 @@ public class RulesTests
         Assert.Equal(1f, Get<AudioSource>("Ship").pitch);
         Assert.True(Shown("Magnet"));
         host.Wait(3.5f);
+        Assert.False(Shown("Magnet"));
+
+        // Effects cut short by going home wear off as usual in the next dive.
+        applier.ApplyByType(2);
+        applier.ApplyByType(1);
+        Click(host, "Pause");
+        host.Wait(0.5f);
+        Click(host, "Home");
+        host.Wait(0.5f);
+        Assert.Equal(1f, Get<AudioSource>("Ship").pitch);
+        Click(host, "Play");
+        host.Wait(0.5f);
+        applier.ApplyByType(2);
+        host.Wait(10.5f);
         Assert.False(Shown("Magnet"));
     }
 
