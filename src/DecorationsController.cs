@@ -2,7 +2,7 @@
  * Keeps one fish school and one whale drifting near the hero. Each is placed ahead of the hero
  * along its forward vector and moved to a fresh spot once it drifts too far away: 35 units for the
  * fishes, 86 for the whale. respawnDecoration creates the object on first use and reuses it
- * afterwards, mirroring it when it lands on the other side of the hero than before.
+ * afterwards, keeping it mirrored while it lands to the hero's left.
  */
 using UnityEngine;
 using UnityEngine.UI;

@@ -27,8 +27,8 @@ public class UIDailyReward : MonoBehaviour
     /// </summary>
     private System.Action giftsReceivedCallback = () => { };
     /// <summary>
-    /// This stays null until a gift has been shown. The claim button ignores clicks until it is
-    /// set.
+    /// This stays null until a gift has been shown, and is null again once the last gift is
+    /// claimed. The claim button ignores clicks while it is null.
     /// </summary>
     private DailyRewardType? currentReward;
     private int currentRewardCount;
