@@ -36,7 +36,7 @@ public class EffectApplier : MonoBehaviour
         magnetStacks = 0;
         shieldStacks = 0;
         globalInterface.shipEngineSound.pitch = 1f;
-        globalInterface.Ship.GetComponent<changePsystColor>().SwicthToNormal();
+        globalInterface.Ship.GetComponent<changePsystColor>().SwitchToNormal();
         moving.speed = GameGlobalParams.DefaultHeroSpeed;
         pointsMagnet.SetActive(false);
         rocketShield.SetActive(false);
@@ -79,7 +79,7 @@ public class EffectApplier : MonoBehaviour
         moving.speed = moving.speed * mult;
         yield return new WaitForSeconds(speedDuration);
         globalInterface.shipEngineSound.pitch = 1f;
-        globalInterface.Ship.GetComponent<changePsystColor>().SwicthToNormal();
+        globalInterface.Ship.GetComponent<changePsystColor>().SwitchToNormal();
 
         moving.speed = moving.speed / mult;
 

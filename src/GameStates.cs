@@ -234,7 +234,7 @@ public class GameStates : MonoBehaviour {
         this.activeSession = true;
         int newTotalCoins = MyPlayerPrefs.GetTotalCoins() - gameSessionVariables.Coins;
         MyPlayerPrefs.SetTotalCoins(newTotalCoins);
-        GoldLinesController.Instance.ReDisable();
+        GoldLinesController.Instance.Enable();
     }
 
     public void defeat () {

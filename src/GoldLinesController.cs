@@ -42,7 +42,7 @@ public class GoldLinesController : MonoBehaviour
 		line.gameObject.SetActive(false);
 	}
 
-	public void ReDisable()
+	public void Enable()
 	{
 		line.gameObject.SetActive(true);
 	}
@@ -108,8 +108,8 @@ public class GoldLinesController : MonoBehaviour
 
 	private GoldLineBehaviour CreateLine(Vector3 pos)
 	{
-		GameObject rock = Instantiate(prefab, pos, transform.rotation);
-		rock.transform.SetParent(transform, true);
-		return rock.GetComponent<GoldLineBehaviour>();
+		GameObject lineObject = Instantiate(prefab, pos, transform.rotation);
+		lineObject.transform.SetParent(transform, true);
+		return lineObject.GetComponent<GoldLineBehaviour>();
 	}
 }

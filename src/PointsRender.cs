@@ -35,11 +35,11 @@ public class PointsRender : MonoBehaviour
 
         for (int i = 0; i < 10; ++i)
         {
-            GameObject so = Instantiate(PointsAlertUI_pref);
-            so.transform.SetParent(AlertsContainer_UI.transform, false);
-            so.SetActive(false);
-            so.transform.position = new Vector3(-100, -100, 0);
-            alerts.Add(so);
+            GameObject alert = Instantiate(PointsAlertUI_pref);
+            alert.transform.SetParent(AlertsContainer_UI.transform, false);
+            alert.SetActive(false);
+            alert.transform.position = new Vector3(-100, -100, 0);
+            alerts.Add(alert);
         }
     }
 

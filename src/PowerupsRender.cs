@@ -30,11 +30,11 @@ public class PowerupsRender : MonoBehaviour
 
         for (int i = 0; i < 5; ++i)
         {
-            GameObject so = Instantiate(PowerupsAlertUI_pref);
-            so.transform.SetParent(AlertsContainer_UI.transform, false);
-            so.SetActive(false);
-            so.transform.position = new Vector3(-100, -100, 0);
-            alerts.Add(so);
+            GameObject alert = Instantiate(PowerupsAlertUI_pref);
+            alert.transform.SetParent(AlertsContainer_UI.transform, false);
+            alert.SetActive(false);
+            alert.transform.position = new Vector3(-100, -100, 0);
+            alerts.Add(alert);
         }
     }
 

@@ -30,11 +30,11 @@ public class PowerupsSpawner : MonoBehaviour
     {
         yield return new WaitForSeconds(15);
         RandomSpawn();
-        StartCoroutine(coroutineSpawner2());
+        StartCoroutine(coroutineRespawner());
         controller.render.UpdateAlerts();
     }
 
-    IEnumerator coroutineSpawner2()
+    IEnumerator coroutineRespawner()
     {
         while (true)
         {

@@ -65,11 +65,11 @@ public class RocketBehavior : MonoBehaviour {
             previousAngle = angle;
     }
     void OnTriggerEnter(Collider other) {
-        var a = (transform.up + other.transform.up) / 2;
-        var du1 = transform.up;
-        var du2 = other.transform.up;
-        du1 = Vector3.SlerpUnclamped(du1, a, 2);
-        du2 = Vector3.SlerpUnclamped(du2, a, 2);
+        var meanUp = (transform.up + other.transform.up) / 2;
+        var ownDeathDirection = transform.up;
+        var otherDeathDirection = other.transform.up;
+        ownDeathDirection = Vector3.SlerpUnclamped(ownDeathDirection, meanUp, 2);
+        otherDeathDirection = Vector3.SlerpUnclamped(otherDeathDirection, meanUp, 2);
         if (other.gameObject == ship.gameObject)
         {
             spawner.rocketList.Remove(gameObject);
@@ -78,11 +78,11 @@ public class RocketBehavior : MonoBehaviour {
             psyst.gameObject.transform.parent = explo.transform;
             psyst.gameObject.transform.localScale = new Vector3(1, 1, 1);
 
-            foreach (var sh in ship.GetComponent<ShipMoving>().psysts)
+            foreach (var shipPsyst in ship.GetComponent<ShipMoving>().psysts)
             {
-                sh.gameObject.transform.parent = statesController.gameObject.transform;
-                sh.gameObject.transform.localScale = new Vector3(1, 1, 1);
-                sh.gameObject.transform.localPosition = Vector3.zero;
+                shipPsyst.gameObject.transform.parent = statesController.gameObject.transform;
+                shipPsyst.gameObject.transform.localScale = new Vector3(1, 1, 1);
+                shipPsyst.gameObject.transform.localPosition = Vector3.zero;
             }
 
             statesController.defeat();
@@ -90,8 +90,8 @@ public class RocketBehavior : MonoBehaviour {
         else if (other.gameObject.transform.parent == gameObject.transform.parent)
         {
             var pos = transform.position;
-            TrySetDeathState(du1);
-            other.gameObject.GetComponent<RocketBehavior>().TrySetDeathState(du2);
+            TrySetDeathState(ownDeathDirection);
+            other.gameObject.GetComponent<RocketBehavior>().TrySetDeathState(otherDeathDirection);
             new List<GameObject>(spawner.rocketList).ForEach(rocket =>
             {
                 if ((rocket.transform.position - pos).magnitude < 0.5f)
@@ -132,18 +132,18 @@ public class RocketBehavior : MonoBehaviour {
         if (isDead)
             return;
         isDead = true;
-        spawner.SpawndeathEffect(transform.position);
-        var rb = spawner.SpawnDeadRocket(transform.position, transform.rotation);
-        rb.transform.localScale = transform.localScale;
-        psyst.gameObject.transform.parent = rb.transform;
+        spawner.SpawnDeathEffect(transform.position);
+        var deadRocket = spawner.SpawnDeadRocket(transform.position, transform.rotation);
+        deadRocket.transform.localScale = transform.localScale;
+        psyst.gameObject.transform.parent = deadRocket.transform;
         psyst.gameObject.transform.localScale = new Vector3(1, 1, 1);
-        var n1 = psyst.emission;
-        n1.enabled = false;
+        var emission = psyst.emission;
+        emission.enabled = false;
         Destroy(psyst, 3f);
         spawner.rocketList.Remove(gameObject);
         gameObject.SetActive(false);
         Destroy(gameObject);
         newDirection = newDirection.normalized;
-        rb.Init(newDirection * speed);
+        deadRocket.Init(newDirection * speed);
     }
 }

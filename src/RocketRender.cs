@@ -27,20 +27,20 @@ public class RocketRender : MonoBehaviour
         alerts = new List<GameObject>();
         for (int i = 0; i < 30; i++)
         {
-            GameObject temp = Instantiate(PointsAlertUI_pref) as GameObject;
-            temp.transform.SetParent(AlertsContainer_UI.transform, false);
-            temp.SetActive(false);
-            temp.transform.position = new Vector3(-100, -100, 0);
-            alerts.Add(temp);
+            GameObject alert = Instantiate(PointsAlertUI_pref) as GameObject;
+            alert.transform.SetParent(AlertsContainer_UI.transform, false);
+            alert.SetActive(false);
+            alert.transform.position = new Vector3(-100, -100, 0);
+            alerts.Add(alert);
         }
     }
 
     // Update is called once per frame
     void Update()
     {
-        setAlerstPositions();
+        setAlertsPositions();
     }
-    private void setAlerstPositions()
+    private void setAlertsPositions()
     {
         foreach (var item in matching)
         {
@@ -49,34 +49,34 @@ public class RocketRender : MonoBehaviour
             if (Mathf.Abs(fromCenter.x) > heightAndWidth.x / 2 || Mathf.Abs(fromCenter.y) > heightAndWidth.y / 2)
             {
                 float k = (float)(fromCenter.y) / fromCenter.x;
-                Vector3 Clampedlocation = Vector3.zero;
+                Vector3 clampedLocation = Vector3.zero;
                 if (k < heightByWidth && k > -heightByWidth)
                 {
                     if (fromCenter.x > 0)
                     {
-                        Clampedlocation.x = heightAndWidth.x / 2 - heightAndWidth_img.x;
-                        Clampedlocation.y = Clampedlocation.x * k;
+                        clampedLocation.x = heightAndWidth.x / 2 - heightAndWidth_img.x;
+                        clampedLocation.y = clampedLocation.x * k;
                     }
                     else
                     {
-                        Clampedlocation.x = -heightAndWidth.x / 2 + heightAndWidth_img.x;
-                        Clampedlocation.y = Clampedlocation.x * k;
+                        clampedLocation.x = -heightAndWidth.x / 2 + heightAndWidth_img.x;
+                        clampedLocation.y = clampedLocation.x * k;
                     }
                 }
                 else
                 {
                     if (fromCenter.y > 0)
                     {
-                        Clampedlocation.y = heightAndWidth.y / 2 - heightAndWidth_img.y;
-                        Clampedlocation.x = Clampedlocation.y / k;
+                        clampedLocation.y = heightAndWidth.y / 2 - heightAndWidth_img.y;
+                        clampedLocation.x = clampedLocation.y / k;
                     }
                     else
                     {
-                        Clampedlocation.y = -heightAndWidth.y / 2 + heightAndWidth_img.y;
-                        Clampedlocation.x = Clampedlocation.y / k;
+                        clampedLocation.y = -heightAndWidth.y / 2 + heightAndWidth_img.y;
+                        clampedLocation.x = clampedLocation.y / k;
                     }
                 }
-                item.Value.transform.position = Clampedlocation + screenCenter;
+                item.Value.transform.position = clampedLocation + screenCenter;
             }
             else
             {

@@ -158,7 +158,7 @@ public class RocketSpawner : MonoBehaviour
         return expl;
     }
 
-    public GameObject SpawndeathEffect(Vector3 pos)
+    public GameObject SpawnDeathEffect(Vector3 pos)
     {
         return Instantiate(deathEffectPrefab, pos, transform.rotation);
     }

@@ -36,12 +36,12 @@ public class StarsGeneration : MonoBehaviour {
 		System.Action<Sprite[], int, float, float> generate = (Sprite[] sprites, int countToSpawn, float zPos, float scaleFactor) => {
 			for (int i = 0; i < countToSpawn; i++) {
 				int starNum = Mathf.FloorToInt(Random.value * sprites.Length);
-				SpriteRenderer go = new GameObject().AddComponent<SpriteRenderer>();
+				SpriteRenderer spriteRenderer = new GameObject().AddComponent<SpriteRenderer>();
         // Sorting order −50 keeps every generated sprite behind renderers with a higher order in
         // the same sorting layer.
-        go.sortingOrder = -50;
-				go.sprite = sprites[starNum];
-				GameObject star = go.gameObject;
+        spriteRenderer.sortingOrder = -50;
+				spriteRenderer.sprite = sprites[starNum];
+				GameObject star = spriteRenderer.gameObject;
         star.transform.SetParent (container.transform);
 				// Spreads x over −27 to 27 and y over −96 to 96, a Width × Height area centred on
 				// container.

@@ -58,17 +58,17 @@ public class Stick : MonoBehaviour
         }
         if (touch)
         {
-            float a = Vector3.Distance(Input.mousePosition, front.transform.parent.position);
-            float sby = radius * (Input.mousePosition.y - front.transform.parent.position.y) / a;
-            float sbx = radius * (Input.mousePosition.x - front.transform.parent.position.x) / a;
+            float distance = Vector3.Distance(Input.mousePosition, front.transform.parent.position);
+            float rimY = radius * (Input.mousePosition.y - front.transform.parent.position.y) / distance;
+            float rimX = radius * (Input.mousePosition.x - front.transform.parent.position.x) / distance;
             float angle;
-            if (sby > 0)
+            if (rimY > 0)
             {
-                angle = Vector2.Angle(Vector2.right, new Vector2(sbx, sby));
+                angle = Vector2.Angle(Vector2.right, new Vector2(rimX, rimY));
             }
             else
             {
-                angle = 360 - Vector2.Angle(Vector2.right, new Vector2(sbx, sby));
+                angle = 360 - Vector2.Angle(Vector2.right, new Vector2(rimX, rimY));
             }
             onAngleChanged(angle - 90);
 
@@ -78,7 +78,7 @@ public class Stick : MonoBehaviour
             }
             else
             {
-                front.transform.position = new Vector3(sbx, sby, 0) + front.transform.parent.position;
+                front.transform.position = new Vector3(rimX, rimY, 0) + front.transform.parent.position;
             }
         }
     }

@@ -10,7 +10,7 @@ public class changePsystColor : MonoBehaviour {
 	public List<ParticleSystem> otherPsysts;
 	// Use this for initialization
 	void Start () {
-		SwicthToNormal();
+		SwitchToNormal();
 	}
 	
 	// Update is called once per frame
@@ -18,7 +18,7 @@ public class changePsystColor : MonoBehaviour {
 	
 	}
 
-	public void SwicthToNormal () {
+	public void SwitchToNormal () {
 		normalPsysts.ForEach((ParticleSystem ps) => {
 			// The emission module is a handle to the particle system, so setting enabled on this
 			// local copy still changes the system.
