@@ -37,9 +37,7 @@ public class ColliderToMesh : MonoBehaviour
 
 	public void CreateMesh ()
 	{
-		int totalPointCount = 0;
-
-    totalPointCount = pc2.points.Length;
+		int totalPointCount = pc2.points.Length;
 		MeshFilter meshFilter = GetComponent < MeshFilter > ();
 
 		// Generate a new mesh

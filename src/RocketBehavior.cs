@@ -106,8 +106,7 @@ public class RocketBehavior : MonoBehaviour {
 
     public void Detonate ()
     {
-        Vector3 position = transform.position;
-        var explo = spawner.DrawExplosion(position);
+        var explo = spawner.DrawExplosion(transform.position);
         psyst.gameObject.transform.parent = explo.transform;
         psyst.gameObject.transform.localScale = new Vector3(1, 1, 1);
         spawner.rocketList.Remove(gameObject);

@@ -27,7 +27,7 @@ public class RocketRender : MonoBehaviour
         alerts = new List<GameObject>();
         for (int i = 0; i < 30; i++)
         {
-            GameObject alert = Instantiate(PointsAlertUI_pref) as GameObject;
+            GameObject alert = Instantiate(PointsAlertUI_pref);
             alert.transform.SetParent(AlertsContainer_UI.transform, false);
             alert.SetActive(false);
             alert.transform.position = new Vector3(-100, -100, 0);
@@ -48,7 +48,7 @@ public class RocketRender : MonoBehaviour
             Vector3 fromCenter = itemPositionInScreen - screenCenter;
             if (Mathf.Abs(fromCenter.x) > heightAndWidth.x / 2 || Mathf.Abs(fromCenter.y) > heightAndWidth.y / 2)
             {
-                float k = (float)(fromCenter.y) / fromCenter.x;
+                float k = fromCenter.y / fromCenter.x;
                 Vector3 clampedLocation = Vector3.zero;
                 if (k < heightByWidth && k > -heightByWidth)
                 {

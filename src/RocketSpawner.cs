@@ -46,11 +46,10 @@ public class RocketSpawner : MonoBehaviour
         GameObject prevObj = null;
         for (int i = -(int)(0.5f * count); i < count - (int)(0.5f * count); i++)
         {
-            GameObject obj;
-            obj = Instantiate(prefab) as GameObject;
+            GameObject obj = Instantiate(prefab);
             if (prevObj != null)
             {
-                obj.transform.position = prevObj.transform.position + prevObj.transform.right * (float)(i) * 1.35f;
+                obj.transform.position = prevObj.transform.position + prevObj.transform.right * i * 1.35f;
             }
             else
             {
@@ -92,8 +91,7 @@ public class RocketSpawner : MonoBehaviour
         {
             rocketOnCircle *= -1;
         }
-        GameObject obj;
-        obj = Instantiate(prefab, target.transform.position + rocketOnCircle * spawnRadius, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(prefab, target.transform.position + rocketOnCircle * spawnRadius, Quaternion.identity);
         obj.transform.parent = transform;
         obj.GetComponent<RocketBehavior>().ship = target.GetComponent<ShipMoving>();
         obj.GetComponent<RocketBehavior>().statesController = statesController;
@@ -153,7 +151,7 @@ public class RocketSpawner : MonoBehaviour
 
     public GameObject DrawExplosion(Vector3 pos)
     {
-        GameObject expl = Instantiate(explosion) as GameObject;
+        GameObject expl = Instantiate(explosion);
         expl.transform.position = pos;
         return expl;
     }

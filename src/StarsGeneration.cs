@@ -45,8 +45,8 @@ public class StarsGeneration : MonoBehaviour {
         star.transform.SetParent (container.transform);
 				// Spreads x over −27 to 27 and y over −96 to 96, a Width × Height area centred on
 				// container.
-				float posX = (Random.value * Width) - 27; 
-				float posY = (Random.value * Height) - 96;
+				float posX = (Random.value * Width) - Width / 2; 
+				float posY = (Random.value * Height) - Height / 2;
 				float posZ = zPos; 
 				star.transform.localScale = star.transform.localScale * scaleFactor;
 				star.transform.localPosition = new Vector3 (posX, posY, posZ);

@@ -143,7 +143,7 @@ public class TutorialController : MonoBehaviour
 
         // Bubbles
 
-        x = 0.17220002f * Screen.width;
+        x = (1 - 0.8278f) * Screen.width;
         y = Screen.height * 0.05f;
         // The bubble search rectangle covers about 17%–83% of the width and 5%–76.4% of the
         // height.
